@@ -79,9 +79,9 @@ namespace CSSTRUCT.Tests
 			((Button)Find(name)).PerformClick();
 		}
 
-		private static void Listed(string display, string file)
+		private static void Listed(string display, string file, int size)
 		{
-			Assert.Matches(Regex.Escape(file) + @"\s*, " + file.Length + " ", display);
+			Assert.Matches(Regex.Escape(file) + @"\s*, " + size + " ", display);
 		}
 
 		private string SavedSize(string xmlfile, string file)
@@ -95,7 +95,7 @@ namespace CSSTRUCT.Tests
 		public void ReadDisplay001_ScansRootAndSubfoldersShowsAndSaves()
 		{
 			Solution("root", "App", "App", "App.csproj", "Form1.cs");
-			Solution("root/Sub", "Sub", "Lib", "Lib.csproj", "Util.cs");
+			Solution("root/Sub", "Sub", "Lib", "Lib\\Lib.csproj", "Util.cs");
 			string xmlfile = Path.Combine(dir, "out.xml");
 			Open(new Form1());
 			Find("ReadDirectoryBox").Text = Path.Combine(dir, "root");
@@ -106,9 +106,9 @@ namespace CSSTRUCT.Tests
 			Assert.Equal("", Find("ErrorMessageBox").Text);
 			Assert.Contains("Solution App, Path " + Path.Combine(dir, "root") + "\r\n\tProject App\r\n", display);
 			Assert.Contains("Solution Sub, Path " + Path.Combine(dir, "root", "Sub") + "\r\n\tProject Lib\r\n", display);
-			Listed(display, "Form1.cs");
-			Listed(display, "Util.cs");
-			Assert.Equal("7", SavedSize(xmlfile, "Util.cs"));
+			Listed(display, "Form1.cs", 8);
+			Listed(display, "Lib\\Util.cs", 7);
+			Assert.Equal("7", SavedSize(xmlfile, "Lib\\Util.cs"));
 		}
 
 		[Fact]
@@ -167,7 +167,7 @@ namespace CSSTRUCT.Tests
 		[Fact]
 		public void ReadDisplay002_ScansOneFolderShowsAndSaves()
 		{
-			Solution("root", "App", "App", "App.csproj", "Form1.cs");
+			Solution("root", "App", "App", "App.csproj", "Form1.cs", "Forms\\Main.cs");
 			Solution("root/Sub", "Sub", "Other", "Other.csproj", "Other.cs");
 			string xmlfile = Path.Combine(dir, "out.xml");
 			Open(new v002::CSSTRUCT.Form1());
@@ -177,7 +177,8 @@ namespace CSSTRUCT.Tests
 
 			string display = Find("PSInfoBox").Text;
 			Assert.StartsWith("Solution App, Path " + Path.Combine(dir, "root") + "\r\n\tProject App.csproj\r\n", display);
-			Listed(display, "Form1.cs");
+			Listed(display, "Form1.cs", 8);
+			Listed(display, "Forms\\Main.cs", 13);
 			Assert.DoesNotContain("Other", display);
 			Assert.Equal("8", SavedSize(xmlfile, "Form1.cs"));
 		}

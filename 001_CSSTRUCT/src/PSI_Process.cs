@@ -110,7 +110,7 @@ namespace CSSTRUCT
 		// current directory.
 		source = m.Value + source;  // concatenate to obtain full source file name.
 
-        System.IO.FileInfo file = new System.IO.FileInfo(source);
+        System.IO.FileInfo file = new System.IO.FileInfo(source.Replace('\\', Path.DirectorySeparatorChar));
         // Length throws if the listed source file does not exist, ending the whole scan.
         string filesize = Convert.ToString(file.Length);
         string lastaccess = Convert.ToString(file.LastWriteTime); 

@@ -455,7 +455,7 @@ public class Form1 : System.Windows.Forms.Form
 				// without it throws here.
 				filename = csprojfile.Attributes.GetNamedItem("RelPath").Value;
 				// get File size
-				FileInfo projfile = new FileInfo(filename);
+				FileInfo projfile = new FileInfo(filename.Replace('\\', Path.DirectorySeparatorChar));
 				// Length throws if the listed file does not exist, which aborts the whole scan and
 				// leaves the report unsaved.
 				string size = Convert.ToString(projfile.Length);
