@@ -121,11 +121,14 @@ namespace CSSTRUCT.Tests
 				+ ", D\r\n\r\n", Find("PSInfoBox").Text);
 		}
 
-		[Fact]
-		public void Errors001_EmptyPSIAndReportMessage()
+		/// <summary>
+		/// Read/Display of a missing folder, then Display of a missing file: each empties the PSI
+		/// box and reports its message, and the form stays.
+		/// </summary>
+		private void FailedRunsReportErrors(Form opened)
 		{
 			string missing = Path.Combine(dir, "missing");
-			Open(new Form1());
+			Open(opened);
 			Find("ReadDirectoryBox").Text = missing;
 			Find("XMLWriteFileBox").Text = Path.Combine(dir, "out.xml");
 			Find("PSInfoBox").Text = "old";
@@ -138,6 +141,19 @@ namespace CSSTRUCT.Tests
 			Click("DisplayButton");
 			Assert.Equal("", Find("PSInfoBox").Text);
 			Assert.Contains(missing + ".xml", Find("ErrorMessageBox").Text);
+			Assert.False(form.IsDisposed);
+		}
+
+		[Fact]
+		public void Errors001_EmptyPSIAndReportMessage()
+		{
+			FailedRunsReportErrors(new Form1());
+		}
+
+		[Fact]
+		public void Errors002_EmptyPSIAndReportMessage()
+		{
+			FailedRunsReportErrors(new v002::CSSTRUCT.Form1());
 		}
 
 		[Fact]

@@ -282,20 +282,35 @@ public class Form1 : System.Windows.Forms.Form
         string path = ReadDirectoryBox.Text;
         string xmlwritefile = XMLWriteFileBox.Text;
 
-        Process p = new Process();
+        try
+        {
+            Process p = new Process();
 
-        p.scansave(path, xmlwritefile);
-        // Re-reads the file just saved so the display always shows what is on disk.
-        XMLRead dotnetRead = new XMLRead(xmlwritefile);
-        PSInfoBox.Text = dotnetRead.XMLDisplay();
-
+            p.scansave(path, xmlwritefile);
+            // Re-reads the file just saved so the display always shows what is on disk.
+            XMLRead dotnetRead = new XMLRead(xmlwritefile);
+            PSInfoBox.Text = dotnetRead.XMLDisplay();
+        }
+        catch (Exception xcp)
+        {
+            PSInfoBox.Text = "";
+            ErrorMessageBox.Text = xcp.Message;
+        }
     }
 
     private void DisplayButton_Click(object sender, System.EventArgs e)
     {
         string xmlreadfile = XMLReadFileBox.Text;
-        XMLRead dotnetRead = new XMLRead(xmlreadfile);
-        PSInfoBox.Text = dotnetRead.XMLDisplay();
+        try
+        {
+            XMLRead dotnetRead = new XMLRead(xmlreadfile);
+            PSInfoBox.Text = dotnetRead.XMLDisplay();
+        }
+        catch (Exception xcp)
+        {
+            PSInfoBox.Text = "";
+            ErrorMessageBox.Text = xcp.Message;
+        }
     }
 
     private void DirBrowseButton_Click(object sender, System.EventArgs e)
