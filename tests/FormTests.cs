@@ -84,10 +84,33 @@ namespace CSSTRUCT.Tests
 			Assert.Matches(Regex.Escape(file) + @"\s*, " + size + " ", display);
 		}
 
-		private string SavedSize(string xmlfile, string file)
+		/// <summary>
+		/// Read/Display of the "root" folder into out.xml; returns what the PSI box shows.
+		/// </summary>
+		private string ReadDisplay(Form opened)
+		{
+			Open(opened);
+			Find("ReadDirectoryBox").Text = Path.Combine(dir, "root");
+			Find("XMLWriteFileBox").Text = Path.Combine(dir, "out.xml");
+			Click("ReadDisplayButton");
+			return Find("PSInfoBox").Text;
+		}
+
+		/// <summary>
+		/// Display of a hand-written saved file; returns what the PSI box shows.
+		/// </summary>
+		private string Display(Form opened)
+		{
+			Open(opened);
+			Find("XMLReadFileBox").Text = Write("saved.xml", SavedXml);
+			Click("DisplayButton");
+			return Find("PSInfoBox").Text;
+		}
+
+		private string SavedSize(string file)
 		{
 			XmlDocument doc = new XmlDocument();
-			doc.Load(xmlfile);
+			doc.Load(Path.Combine(dir, "out.xml"));
 			return ((XmlElement)doc.SelectSingleNode("//File[@name='" + file + "']")).GetAttribute("size");
 		}
 
@@ -96,29 +119,20 @@ namespace CSSTRUCT.Tests
 		{
 			Solution("root", "App", "App", "App.csproj", "Form1.cs");
 			Solution("root/Sub", "Sub", "Lib", "Lib\\Lib.csproj", "Util.cs");
-			string xmlfile = Path.Combine(dir, "out.xml");
-			Open(new Form1());
-			Find("ReadDirectoryBox").Text = Path.Combine(dir, "root");
-			Find("XMLWriteFileBox").Text = xmlfile;
-			Click("ReadDisplayButton");
-
-			string display = Find("PSInfoBox").Text;
+			string display = ReadDisplay(new Form1());
 			Assert.Equal("", Find("ErrorMessageBox").Text);
 			Assert.Contains("Solution App, Path " + Path.Combine(dir, "root") + "\r\n\tProject App\r\n", display);
 			Assert.Contains("Solution Sub, Path " + Path.Combine(dir, "root", "Sub") + "\r\n\tProject Lib\r\n", display);
 			Listed(display, "Form1.cs", 8);
 			Listed(display, "Lib\\Util.cs", 7);
-			Assert.Equal("7", SavedSize(xmlfile, "Lib\\Util.cs"));
+			Assert.Equal("7", SavedSize("Lib\\Util.cs"));
 		}
 
 		[Fact]
 		public void Display001_ShowsSavedFile()
 		{
-			Open(new Form1());
-			Find("XMLReadFileBox").Text = Write("saved.xml", SavedXml);
-			Click("DisplayButton");
 			Assert.Equal("Solution S, Path P\r\n\tProject J\r\n\t\t" + "F.cs".PadRight(40) + "\t, " + "12".PadRight(10)
-				+ ", D\r\n\r\n", Find("PSInfoBox").Text);
+				+ ", D\r\n\r\n", Display(new Form1()));
 		}
 
 		/// <summary>
@@ -185,28 +199,19 @@ namespace CSSTRUCT.Tests
 		{
 			Solution("root", "App", "App", "App.csproj", "Form1.cs", "Forms\\Main.cs");
 			Solution("root/Sub", "Sub", "Other", "Other.csproj", "Other.cs");
-			string xmlfile = Path.Combine(dir, "out.xml");
-			Open(new v002::CSSTRUCT.Form1());
-			Find("ReadDirectoryBox").Text = Path.Combine(dir, "root");
-			Find("XMLWriteFileBox").Text = xmlfile;
-			Click("ReadDisplayButton");
-
-			string display = Find("PSInfoBox").Text;
+			string display = ReadDisplay(new v002::CSSTRUCT.Form1());
 			Assert.StartsWith("Solution App, Path " + Path.Combine(dir, "root") + "\r\n\tProject App.csproj\r\n", display);
 			Listed(display, "Form1.cs", 8);
 			Listed(display, "Forms\\Main.cs", 13);
 			Assert.DoesNotContain("Other", display);
-			Assert.Equal("8", SavedSize(xmlfile, "Form1.cs"));
+			Assert.Equal("8", SavedSize("Form1.cs"));
 		}
 
 		[Fact]
 		public void Display002_ShowsSavedFile()
 		{
-			Open(new v002::CSSTRUCT.Form1());
-			Find("XMLReadFileBox").Text = Write("saved.xml", SavedXml);
-			Click("DisplayButton");
 			Assert.Equal("Solution S, Path P\r\n\tProject J\r\n\t\t" + "F.cs".PadRight(30) + "\t, " + "12".PadRight(15)
-				+ ", D\r\n", Find("PSInfoBox").Text);
+				+ ", D\r\n", Display(new v002::CSSTRUCT.Form1()));
 		}
 	}
 }
